@@ -13,7 +13,7 @@ using Java.Net;
 
 namespace smasheo
 {
-    [Activity(Label = "smasheoactiv")]
+    [Activity(Label = "smasheoactiv", MainLauncher = true)]
     public partial class smasheoactiv : Android.App.Activity
     {
 
