@@ -153,7 +153,10 @@ namespace smasheo
 
         public override void OnBackPressed()
         {
-            mywebview.GoBack();
+            if (mywebview != null && mywebview.CanGoBack())
+                mywebview.GoBack();
+            else
+                base.OnBackPressed();
         }
 
         /// <summary>

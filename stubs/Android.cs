@@ -114,10 +114,10 @@ namespace Android.Webkit
             Finish();
         }
 
+        public bool CanGoBack() => history.Count > 1;
+
         public void GoBack()
         {
-            if (history.Count < 2)
-                return;
             history.RemoveAt(history.Count - 1);
             Finish();
         }
@@ -164,9 +164,16 @@ namespace Android.App
     public class Activity : Context
     {
         internal readonly Dictionary<int, View> views = new();
+        internal bool finished;
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
-        public virtual void OnBackPressed() { }
+
+        public virtual void OnBackPressed()
+        {
+            finished = true;
+            Pause();
+            Console.WriteLine("Activity: finished");
+        }
 
         public void SetContentView(int layoutResID)
         {

@@ -52,7 +52,8 @@ static class Program
 
     internal static void Launch()
     {
-        activity?.Pause();
+        if (activity?.finished == false)
+            activity.Pause();
         activity = (Activity)Activator.CreateInstance(types.First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true));
         activity.Create();
         activity.Resume();

@@ -117,9 +117,14 @@ public class jobs
     public void back_key()
     {
         Program.Start();
+        Program.activity.OnBackPressed();
+        Assert.True(Program.activity.finished);
+        Program.Launch();
         string landing = Loaded();
         webView.LoadUrl("https://YOUR_DOMAIN/a.html");
         Program.activity.OnBackPressed();
         Assert.Equal(landing, webView.Url);
+        Program.activity.OnBackPressed();
+        Assert.True(Program.activity.finished);
     }
 }
