@@ -33,7 +33,7 @@ namespace smasheo
         /// Cleared on the first matching page load, so each activity instance loads ads at most
         /// once.
         /// </summary>
-        private bool flag = true;
+        private bool canloadads = true;
         private string ban = "YOUR_BANNER_PLACEMENT_ID";
         private string inte = "YOUR_INTERSTITIAL_PLACEMENT_ID";
 
@@ -71,9 +71,9 @@ namespace smasheo
 
 
                 }
-                if (url.Contains(mainactivity.vertical + ".html") && mainactivity.flag == true)
+                if (url.Contains(mainactivity.vertical + ".html") && mainactivity.canloadads == true)
                 {
-                    mainactivity.flag = false;
+                    mainactivity.canloadads = false;
                     // The Handler binds to the looper of the calling thread, so loadads runs on
                     // that thread one second after the page finishes.
                     new Android.OS.Handler().PostDelayed(() =>
