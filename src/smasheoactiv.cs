@@ -71,7 +71,7 @@ namespace smasheo
 
 
                 }
-                if (url.Contains(mainactivity.vertical + ".html") && mainactivity.canloadads == true)
+                if (url.Contains(mainactivity.vertical + ".html") && mainactivity.canloadads)
                 {
                     mainactivity.canloadads = false;
                     // The Handler binds to the looper of the calling thread, so loadads runs on
