@@ -12,7 +12,7 @@ using Xunit;
 /// Each test starts the app as stubs/Program.cs does. The stand-ins keep their state per process,
 /// so the tests stay in this one class, which runs them one at a time.
 /// </summary>
-public class jobs
+public class smasheotests
 {
     static WebView webView => Program.activity.FindViewById<WebView>(Resource.Id.webView);
 
